@@ -1,0 +1,7 @@
+using Ixtetor.Vcp.Modularity;
+
+namespace Ixtetor.Vcp.IdentityDevice;
+
+public class IdentityDevicePublicApplicationContractsModule : VcpModule
+{
+}

@@ -1,0 +1,3 @@
+namespace Ixtetor.Vcp.IdentityDevice.Shared;
+
+public record DownloadTokenResultDto(string Token);
